@@ -25,7 +25,8 @@ namespace Travelport.AutoPNRRetention.Common
         #region Member
 
         private static ISmartDialogWindow spWindow;
-        private static PNRRetentionSettingsView csWindow;
+        // Typed as object so that loading Handler loads no WPF type: the terminal jobs run without WPF.
+        private static object csWindow;
 
         #endregion
         public Handler()
@@ -83,8 +84,7 @@ namespace Travelport.AutoPNRRetention.Common
                 spWindow = UIHelper.Instance.CreateNewSmartDialogWindow("SIMPLE_TEMPLATE_VIEW");
 
                 // Setup Content UserControl and ViewModel
-                csWindow = new PNRRetentionSettingsView();
-                csWindow.DataContext = new PNRRetentionSettingsViewModel();
+                csWindow = new PNRRetentionSettingsView { DataContext = new PNRRetentionSettingsViewModel() };
                 spWindow.Content = csWindow;
                 spWindow.SizeToContent = SizeToContent.WidthAndHeight;
                 spWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
