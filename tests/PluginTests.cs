@@ -100,6 +100,11 @@ namespace Travelport.AutoPNRRetention.Tests
             Assert.Equal("PNR Retention Default Settings", UIHelper.Instance.ToolsMenuItems.Single().Header);
             Assert.Empty(Enter("CM"));
             Assert.Equal(new[] { Line(booking.AirSegments[0].StartDateTime.AddDays(30)) }, Enter("ER"));
+
+            // A saved file without the creation column keeps creation retention off.
+            File.WriteAllText(SettingsFile, "<RetentionDateRanges><RetentionDateRange><LastBookedDateRange>30</LastBookedDateRange></RetentionDateRange></RetentionDateRanges>");
+            Start(booking);
+            Assert.Empty(Enter("CM"));
         }
 
         [Fact]

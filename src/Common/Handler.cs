@@ -331,9 +331,9 @@ namespace Travelport.AutoPNRRetention.Common
 
                             #region Xml Column Checks and Values Assignment
 
-                            // A missing IsPNRCreationEnabled column parses as "true", so creation
-                            // retention is turned on. A missing file leaves it false.
-                            string IsPNRCreationEnabled = "true";
+                            // A missing IsPNRCreationEnabled column fails to parse, so creation
+                            // retention keeps its default, off.
+                            string IsPNRCreationEnabled = string.Empty;
                             bool tempPNRBool = true;
 
                             string PNRCreationDateRange = string.Empty;
