@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Xml;
+using Travelport.AutoPNRRetention.Model;
 using Travelport.AutoPNRRetention.ViewModels;
 using Travelport.AutoPNRRetention.Views;
 using Travelport.Smartpoint.Common;
@@ -222,7 +223,7 @@ namespace Travelport.AutoPNRRetention.Common
                 else
                 {
                     //Default Setting is 3 Month
-                    AddRetDays = 90;
+                    AddRetDays = (int)RententionDateRange.ThreeMonths;
                 }
             }
             else
@@ -234,7 +235,7 @@ namespace Travelport.AutoPNRRetention.Common
                 else
                 {
                     //Default Setting is 12 Month
-                    AddRetDays = 360;
+                    AddRetDays = (int)RententionDateRange.TwelveMonths;
                 }
             }
 

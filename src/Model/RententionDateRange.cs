@@ -6,7 +6,8 @@ namespace Travelport.AutoPNRRetention.Model
     public enum RententionDateRange
     {
         /// <summary>
-        /// Nothing shown uses these values; the handler works with plain day counts.
+        /// CalculateRetentionDays falls back to ThreeMonths and TwelveMonths; elsewhere the handler works
+        /// with plain day counts.
         /// </summary>
         ThreeMonths = 90,
         SixMonths = 180,
