@@ -315,12 +315,12 @@ namespace Travelport.AutoPNRRetention.Common
             try
             {
                 // This must be the same path that StoreSettingsInXML writes.
-                string localFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Travelport\\Smartpoint\\AutoPNRRetentionDefaults.xml";
+                string settingsFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Travelport\\Smartpoint\\AutoPNRRetentionDefaults.xml";
 
-                if (System.IO.File.Exists(localFolder))
+                if (System.IO.File.Exists(settingsFilePath))
                 {
                     DataSet doc = new DataSet();
-                    doc.ReadXml(localFolder);
+                    doc.ReadXml(settingsFilePath);
 
                     if (doc != null && doc.Tables != null && doc.Tables.Count > 0 && doc.Tables.Contains("RetentionDateRange"))
                     {

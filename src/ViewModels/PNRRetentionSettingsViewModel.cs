@@ -370,13 +370,13 @@ namespace Travelport.AutoPNRRetention.ViewModels
         {
             try
             {
-                string localFolder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Travelport\\Smartpoint\\AutoPNRRetentionDefaults.xml";
+                string settingsFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\Travelport\\Smartpoint\\AutoPNRRetentionDefaults.xml";
 
                 // The read-only flag is cleared first so that Delete does not fail on a read-only
                 // file.
-                if (File.Exists(localFolder))
+                if (File.Exists(settingsFilePath))
                 {
-                    FileInfo fileInfo = new FileInfo(localFolder);
+                    FileInfo fileInfo = new FileInfo(settingsFilePath);
                     fileInfo.IsReadOnly = false;
                     fileInfo.Delete();
                 }
@@ -415,7 +415,7 @@ namespace Travelport.AutoPNRRetention.ViewModels
 
                 ds.Tables.Add(RetentionDateRanges);
 
-                ds.WriteXml(localFolder);
+                ds.WriteXml(settingsFilePath);
 
                 #region Setting Date Values In Custom Defined Parameters
 
