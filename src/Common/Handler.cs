@@ -26,7 +26,7 @@ namespace Travelport.AutoPNRRetention.Common
         #region Member
 
         private static ISmartDialogWindow spWindow;
-        // Typed as object so that loading Handler loads no WPF type: the terminal jobs run without WPF.
+        // Typed as object so that loading Handler loads no WPF type: ER and CM run without WPF.
         private static object csWindow;
 
         #endregion
